@@ -100,7 +100,7 @@ namespace UnityEngine
             {
                 Say("screen: Screen_0" + gm.screen.now_screen);
                 Say("up-screen: " + string.Join(", ", gm.up_screen.layer.transform.children.Where(c => c.gameObject.activeSelf).Select(c => c.name)));
-                if (gm.ui.text.label.gameObject.activeInHierarchy) Say("text: " + gm.ui.text.label.text);
+                if (gm.ui.text.label.gameObject.activeInHierarchy && gm.ui.text.label.text != "") Say("text: " + gm.ui.text.label.text);
                 Say("items: " + string.Join(", ", gm.item.item_state.Select(i => i == gm.item.select ? i + " (selected)" : i)));
             }
             Say("can tap: " + string.Join(", ", World.Components().OfType<Collider>()

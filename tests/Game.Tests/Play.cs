@@ -7,11 +7,26 @@ using Xunit;
 // Starts a scene in the player, as `dotnet run -- SCENE` does, and types the commands; returns what it printed.
 static class Play
 {
+    static readonly string settings_file = Path.Combine(AppContext.BaseDirectory, "act_settings.txt");
+    static readonly string settings = File.ReadAllText(settings_file);
+    static string overrides = "";
+
+    // A server value for the next run only (the first line with a key wins).
+    public static void Setting(string key, string value) { overrides += key + "=" + value + "\n"; }
+
     public static List<string> Run(string scene, params string[] commands)
     {
+        File.WriteAllText(settings_file, overrides + settings);
+        overrides = "";
         Player.Output.Clear();
         Player.Boot(scene);
         foreach (string command in commands) Player.Run(command);
         return Player.Output;
+    }
+
+    // The lines printed from the first one that starts with `from` on.
+    public static List<string> After(this List<string> output, string from)
+    {
+        return output.Skip(output.FindIndex(l => l.StartsWith(from))).ToList();
     }
 }

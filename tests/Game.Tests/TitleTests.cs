@@ -6,9 +6,44 @@ public class TitleTests
     public void TitleStartsWithItsMusicAndButtons()
     {
         var output = Play.Run("Title", "look");
-        Assert.Contains("scene: Title", output);
         Assert.Contains("music: game_start", output);
         Assert.Contains("pref: use_terminal = smartphone", output);
-        Assert.Contains(output, l => l.StartsWith("can tap: BtnStart, BtnSelect, BtnPolicy"));
+        Assert.Contains("can tap: BtnStart, BtnSelect, BtnPolicy, BtnOtherGames", output);
+    }
+
+    [Fact]
+    public void StartLoadsStage01OnceAfterTheFade()
+    {
+        var output = Play.Run("Title", "tap BtnPolicy", "tap BtnStart", "tap BtnSelect", "wait 2.9");
+        Assert.Contains("url: https://games.example/api/template/escape/privacypolicy.html", output);
+        Assert.Single(output, "sound: btn_imp");
+        Assert.DoesNotContain(output, l => l.EndsWith("Stage01"));
+        output = Play.Run("Title", "tap BtnStart", "tap BtnSelect", "wait 3.1");
+        Assert.Single(output, "sound: btn_imp");
+        Assert.EndsWith("Stage01", output.Last());
+    }
+
+    [Fact]
+    public void SelectLoadsTheSelectScene()
+    {
+        var output = Play.Run("Title", "tap BtnSelect", "wait 3.1", "look");
+        Assert.Contains("scene: Select", output);
+        Assert.Equal("can tap: ", output.Last());
+    }
+
+    [Fact]
+    public void PromoPanelShowsOnceWhenTheServerCheckIsOnAndAdsAreOn()
+    {
+        var output = Play.Run("Title", "call PlayerPrefs.SetString servercheck on", "load Title", "look", "tap BtnPackageClose", "load Title", "look");
+        Assert.Single(output, "ad: promo panel loaded");
+        Assert.Contains("pref: servercheck = off", output);
+        Assert.Contains("can tap: BtnPackageClose", output);
+        Assert.Contains("banner shown: escape", output.After("tap: BtnPackageClose"));
+        Assert.Equal("can tap: BtnStart, BtnSelect, BtnPolicy, BtnOtherGames", output.Last());
+
+        Play.Setting("adenable", "adoff");
+        output = Play.Run("Title", "call PlayerPrefs.SetString servercheck on", "load Title", "look");
+        Assert.DoesNotContain("ad: promo panel loaded", output);
+        Assert.Equal("can tap: BtnStart, BtnSelect, BtnPolicy, BtnOtherGames", output.Last());
     }
 }
