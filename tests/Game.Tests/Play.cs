@@ -4,7 +4,8 @@ using Xunit;
 // The engine stand-in is one world: tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Starts a scene in the player, as `dotnet run -- SCENE` does, and types the commands; returns what it printed.
+// Starts a scene in the player, as `dotnet run -- SCENE` does, and types the commands (a;b for several);
+// returns what it printed.
 static class Play
 {
     static readonly string settings_file = Path.Combine(AppContext.BaseDirectory, "act_settings.txt");
@@ -20,8 +21,16 @@ static class Play
         overrides = "";
         Player.Output.Clear();
         Player.Boot(scene);
-        foreach (string command in commands) Player.Run(command);
+        foreach (string command in commands.SelectMany(c => c.Split(';'))) Player.Run(command);
         return Player.Output;
+    }
+
+    // A stage's clear: saved, posted, the clear panel, and its next button loading the next scene.
+    public static void AssertCleared(List<string> output, int stage, string next)
+    {
+        var clear = output.After("server post: clearstage=" + stage);
+        Assert.Equal(new[] { "pref: ClearStage" + stage + " = Clear", "pref: LastStage = " + stage, "clear panel", "tap: BtnNext" }, clear.Skip(1).Take(4));
+        Assert.Contains(output.After("tap: BtnNext"), l => l.EndsWith(" " + next));
     }
 
     // The lines printed from the first one that starts with `from` on.

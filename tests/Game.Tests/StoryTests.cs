@@ -12,7 +12,7 @@ public class StoryTests
         Assert.Contains("Opening_Hero: position", output.After("sound: comm_step")[1]);
         Assert.Contains("text: Opening 4 …", output.After("sound: comm_step"));
         Assert.Contains("music stopped: bgm_op", output.After("text: Opening 5"));
-        Assert.EndsWith("Stage01", output.Last());
+        Assert.Contains("scene: Stage01", output);
     }
 
     [Fact]

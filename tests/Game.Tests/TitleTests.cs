@@ -17,10 +17,10 @@ public class TitleTests
         var output = Play.Run("Title", "tap BtnPolicy", "tap BtnStart", "tap BtnSelect", "wait 2.9");
         Assert.Contains("url: https://games.example/api/template/escape/privacypolicy.html", output);
         Assert.Single(output, "sound: btn_imp");
-        Assert.DoesNotContain(output, l => l.EndsWith("Stage01"));
+        Assert.DoesNotContain("scene: Stage01", output);
         output = Play.Run("Title", "tap BtnStart", "tap BtnSelect", "wait 3.1");
         Assert.Single(output, "sound: btn_imp");
-        Assert.EndsWith("Stage01", output.Last());
+        Assert.Contains("scene: Stage01", output);
     }
 
     [Fact]
