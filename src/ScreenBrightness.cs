@@ -16,7 +16,7 @@ public class ScreenBrightness
 	public static void SetBrightness (float val)
 	{
 		if (androidJavaObject != null) {
-			androidJavaObject.CallStatic ("setBrightness");
+			androidJavaObject.CallStatic ("setBrightness", val);
 		}
 	}
 

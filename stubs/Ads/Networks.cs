@@ -119,6 +119,16 @@ public static class Maio
     public static event Action<string, FailReason> OnFailed;
     static bool started;
 
+    // A new launch: no handlers, not started.
+    internal static void Reset()
+    {
+        OnInitialized = null;
+        OnStartAd = OnClickedAd = OnClosedAd = null;
+        OnFinishedAd = null;
+        OnFailed = null;
+        started = false;
+    }
+
     public static void Start(string mediaId)
     {
         started = true;

@@ -33,6 +33,7 @@ namespace UnityEngine
             World.Reset();
             PlayerPrefs.values.Clear();
             AudioController.Reset();
+            Maio.Reset();
             AdInterstitial.OnMovieEvent -= MovieEvent;
             AdInterstitial.OnMovieEvent += MovieEvent;
             Load(scene);

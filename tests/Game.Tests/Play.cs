@@ -20,6 +20,9 @@ static class Play
         File.WriteAllText(settings_file, overrides + settings);
         overrides = "";
         Player.Output.Clear();
+        // The ad layer's own static state starts over, as in a new process.
+        typeof(AdInterstitial).GetProperty("IsInit")!.SetValue(null, false);
+        AdInterstitial.IsExclusion = false;
         Player.Boot(scene);
         foreach (string command in commands.SelectMany(c => c.Split(';'))) Player.Run(command);
         return Player.Output;
