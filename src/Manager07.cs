@@ -341,6 +341,7 @@ public class Manager07 : GameManager
 		st07_gradation.SetActive (true);
 		ui.tool.top.obj.SetActive (true);
 		ui.tool.bottom.obj.SetActive (true);
+		ui.tool.action.obj.SetActive (true);
 
 		AudioController.Play ("bgm_rain");
 		AudioController.PlayMusic ("bgm_stage");

@@ -89,9 +89,13 @@ public class LaterStageTests
     [Fact]
     public void Stage07ExitButtonReturnsToTheScreenItWasEnteredFrom()
     {
-        var output = Play.Run("Stage07", Intro, "tap St07_Phone;tap BtnBack;tap BtnLeft;tap BtnLeft;tap Slot_1;tap BtnAction;tap St07_PhoneScreen;wait 1.6;tap BtnExit;look");
+        var output = Play.Run("Stage07", Intro, "tap St07_Phone;tap BtnBack;tap BtnLeft;tap BtnLeft;tap Slot_1;tap BtnAction;tap St07_PhoneScreen;wait 1.6;tap BtnExit;look",
+            "tap BtnAction;tap St07_PhoneScreen;wait 1.6");
         Assert.Equal(new[] { "tap: BtnExit", "sound: st07_cat_02", "sound: bgm_rain", "music: bgm_stage", "upscreen closed", "screen: Screen_04",
             "banner shown: 上段バナー", "banner shown: 下段バナー" }, output.After("tap: BtnExit").Take(8));
-        Assert.DoesNotContain("BtnRight", output.Last());
+        var after = output.After("tap: BtnExit").First(l => l.StartsWith("can tap:"));
+        Assert.DoesNotContain("BtnRight", after);
+        Assert.Contains("BtnAction", after);
+        Assert.Equal("screen: Screen_06", output.After("tap: BtnExit").Last(l => l.StartsWith("screen:")));
     }
 }
