@@ -11,8 +11,6 @@ public abstract class UITweener : MonoBehaviour
     public float duration = 1f;
     float factor, direction = 1;
 
-    public float tweenFactor { get { return factor; } }
-
     void Update()
     {
         factor += direction * (duration > 0 ? Time.deltaTime / duration : 1);

@@ -37,7 +37,6 @@ namespace UnityEngine
             return a_null || b_null ? a_null && b_null : ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return o != null; }
         public override bool Equals(object o) { return o is Object && this == (Object)o; }
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name; }
@@ -140,7 +139,6 @@ namespace UnityEngine
             set { localPosition = parent == null ? value : value - parent.position; }
         }
 
-        public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public Transform Find(string child_name) { return children.FirstOrDefault(c => c.name == child_name); }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }

@@ -2,13 +2,13 @@
 // (copied beside the program as Scenes/NAME.txt).
 //
 // One object a line; two more spaces of indent make it the child of the line above it.
-//   Name [-] [pos=x,y,z] [rot=x,y,z] [Type [field=value]...]...
-// "-" starts it inactive; pos and rot are its local position and angles; without pos it gets a spot of its
-// own on the screen, at its parent's depth. Type adds that component, or takes the one the object has (a
-// later line that names an existing object adds to it); field=value sets a field or property of the last
-// component named (a.b=value sets b in the part a). A value is @Path (an object, or its component of the
-// field's type; Path is a name or the end of a path a/b), a|b|c (an array or a list), x,y,z (a vector), or
-// text ("..." when it holds spaces). "< Name" reads the lines of Scenes/Name.txt in its place.
+//   Name [-] [pos=x,y,z] [Type [field=value]...]...
+// "-" starts it inactive; pos is its local position; without pos it gets a spot of its own on the screen,
+// at its parent's depth. Type adds that component, or takes the one the object has (a later line that
+// names an existing object adds to it; the same type twice on one line adds two); field=value sets a
+// field of the last component named (a.b=value sets b in the part a). A value is @Path (an object, or
+// its component of the field's type; Path is a name or the end of a path a/b), a|b|c (an array), x,y,z
+// (a vector or a colour), or text ("..." when it holds spaces). "< Name" reads Scenes/Name.txt in its place.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -68,7 +68,6 @@ namespace UnityEngine
                         on_line.Add(type);
                     }
                     else if (token.StartsWith("pos=")) { t.localPosition = (Vector3)Value(token.Substring(4), typeof(Vector3)); placed = true; }
-                    else if (token.StartsWith("rot=")) t.localEulerAngles = (Vector3)Value(token.Substring(4), typeof(Vector3));
                     else Set(c, token.Substring(0, eq), token.Substring(eq + 1), binds);
                 }
                 if (is_new && !placed)
@@ -81,22 +80,14 @@ namespace UnityEngine
             made.ForEach(r => World.Wake(r.gameObject));
         }
 
-        static MemberInfo Member(Type type, string name)
+        static FieldInfo Field(Type type, string name)
         {
             for (Type t = type; t != null; t = t.BaseType)
             {
-                MemberInfo m = (MemberInfo)t.GetField(name, all) ?? t.GetProperty(name, all);
-                if (m != null) return m;
+                FieldInfo f = t.GetField(name, all);
+                if (f != null) return f;
             }
             throw new Exception("no " + name + " in " + type.Name);
-        }
-
-        static Type TypeOf(MemberInfo m) { return m is FieldInfo ? ((FieldInfo)m).FieldType : ((PropertyInfo)m).PropertyType; }
-        static object Get(object target, MemberInfo m) { return m is FieldInfo ? ((FieldInfo)m).GetValue(target) : ((PropertyInfo)m).GetValue(target); }
-
-        static void SetMember(object target, MemberInfo m, object value)
-        {
-            if (m is FieldInfo) ((FieldInfo)m).SetValue(target, value); else ((PropertyInfo)m).SetValue(target, value);
         }
 
         static void Set(object target, string path, string value, List<Action> binds)
@@ -104,16 +95,15 @@ namespace UnityEngine
             string[] parts = path.Split('.');
             for (int i = 0; i < parts.Length - 1; i++)
             {
-                MemberInfo part = Member(target.GetType(), parts[i]);
-                object next = Get(target, part);
-                if (next == null) { next = Activator.CreateInstance(TypeOf(part)); SetMember(target, part, next); }
-                target = next;
+                FieldInfo part = Field(target.GetType(), parts[i]);
+                if (part.GetValue(target) == null) part.SetValue(target, Activator.CreateInstance(part.FieldType));
+                target = part.GetValue(target);
             }
-            MemberInfo m = Member(target.GetType(), parts.Last());
+            FieldInfo f = Field(target.GetType(), parts.Last());
             object owner = target;
             // References are set once every object of the scene stands.
-            if (value.Contains("@")) binds.Add(() => SetMember(owner, m, Value(value, TypeOf(m))));
-            else SetMember(owner, m, Value(value, TypeOf(m)));
+            if (value.Contains("@")) binds.Add(() => f.SetValue(owner, Value(value, f.FieldType)));
+            else f.SetValue(owner, Value(value, f.FieldType));
         }
 
         static object Value(string value, Type type)
@@ -125,7 +115,6 @@ namespace UnityEngine
                 for (int i = 0; i < items.Length; i++) array.SetValue(Value(items[i], type.GetElementType()), i);
                 return array;
             }
-            if (type == typeof(List<string>)) return value.Split('|').ToList();
             if (value.StartsWith("@"))
             {
                 string path = value.Substring(1);

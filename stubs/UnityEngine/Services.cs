@@ -27,7 +27,7 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0) { object v; return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
     }
 
-    public enum SystemLanguage { English, Japanese, Unknown }
+    public enum SystemLanguage { English, Japanese }
 
     public static class Application
     {
@@ -71,7 +71,7 @@ namespace UnityEngine
         static Dictionary<string, object> device = new Dictionary<string, object>();
         readonly string class_name;
 
-        public AndroidJavaObject(string className, params object[] args) { class_name = className; }
+        public AndroidJavaObject(string className) { class_name = className; }
 
         public void CallStatic(string method, params object[] args)
         {

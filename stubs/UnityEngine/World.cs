@@ -207,7 +207,6 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; internal set; }
         public static bool GetMouseButtonDown(int button) { return down; }
         public static bool GetMouseButtonUp(int button) { return up; }
-        public static bool GetMouseButton(int button) { return held; }
     }
 
     public struct Ray
