@@ -23,8 +23,8 @@ public class StoryTests
         Assert.Contains("nothing named BtnBack here", output);
         Assert.Contains("text: Ending 0 …", output);
         Assert.Contains("can tap: BtnAction, Review, Report, BtnHome, BtnOtherGames", output);
-        Assert.Equal(new[] { "result: False", "tap: Review", "pref: ReviewFin = 1", "url: https://store.example/app/escape-rain/review", "result: True",
-            "tap: Review", "url: https://store.example/app/escape-rain/review" }, output.After("result: False").Take(7));
+        Assert.Equal(new[] { "result: False", "tap: Review", "pref: ReviewFin = 1", "url: https://store.example/app/review", "result: True",
+            "tap: Review", "url: https://store.example/app/review" }, output.After("result: False").Take(7));
         Assert.Contains(output, l => l.StartsWith("url: mailto:support@mail.example?subject=%E8%84%B1") && l.Contains("%20") && l.EndsWith("ver102"));
         Assert.Contains("url: http://bit.ly/1ICIzbc", output);
         Assert.Contains("scene: Title", output.After("tap: BtnHome"));
