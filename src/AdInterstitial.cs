@@ -227,7 +227,7 @@ public class AdInterstitial : Singleton<AdInterstitial>
         else
             type = AdInterstitialType.NendFull;
 
-        Log("InterstitialType->" + InterstitialType);
+        Log("InterstitialType->" + type);
 
         return type;
     }
@@ -303,8 +303,7 @@ public class AdInterstitial : Singleton<AdInterstitial>
     /// <param name="type">インスペクター上で選択した広告のタイプ</param>
     void Show(AdInterstitialType type)
     {
-        // Only the types listed here are dispatched. For any other type, a show request does
-        // nothing and does not touch IsExclusion.
+        // Every type goes to the show method of its own network.
         if (type == AdInterstitialType.GoodAd)
             GoodAdShow();
         if (type == AdInterstitialType.UnityAds)
@@ -325,6 +324,13 @@ public class AdInterstitial : Singleton<AdInterstitial>
 
         if (type == AdInterstitialType.Zucks)
             ZucksShow();
+
+        if (type == AdInterstitialType.Five)
+            FiveShow();
+        if (type == AdInterstitialType.Admob)
+            AdmobShow();
+        if (type == AdInterstitialType.Fluct)
+            FluctShow();
     }
 
     /// <summary>
@@ -942,8 +948,8 @@ public class AdInterstitial : Singleton<AdInterstitial>
             LogWarning("Fiveの初期化失敗---->slotidが入っていません！！");
             return;
         }
-        // A new interstitial object is built on every call. It is shown only if it is already
-        // LOADED straight after LoadAd. Otherwise this call shows nothing.
+        // A new interstitial object is built on every call. Its load completes later, and the
+        // listener's OnFiveAdLoad shows it then.
         FiveAdInterstitial inter = new FiveAdInterstitial(slotid);
         // リスナーの設定
         inter.SetListener(new myFiveAdListener());
@@ -972,7 +978,7 @@ public class AdInterstitial : Singleton<AdInterstitial>
         // FiveAdListenerを継承し、デリゲートメソッドをオーバーライドする
 
         // ローディング完了時に呼ばれる
-        public void OnFiveAdLoad(FiveAdInterface f) { }
+        public void OnFiveAdLoad(FiveAdInterface f) { ((FiveAdInterstitial)f).Show(); }
 
         // エラーが発生した時に呼ばれる
         public void OnFiveAdError(FiveAdInterface f, FiveAdErrorCode errorCode)
@@ -1560,9 +1566,6 @@ public class AdInterstitial : Singleton<AdInterstitial>
     public void VungleMovieShow()
     {
         Vungle.playAdWithOptions(vungleoptions);
-        // The ad is started once with the stored options and once more through playAd, in this
-        // order.
-        Vungle.playAd(false, string.Empty ,6);
     }
 
     #endregion

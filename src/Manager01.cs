@@ -170,6 +170,7 @@ public class Manager01 : GameManager
         }
         else if (clear_flg) 
         {
+            clear_flg = false;
             StartCoroutine(St01StageClear());
         }
 

@@ -97,6 +97,7 @@ public class Manager02 : GameManager {
 		if(intro_flg == false){
 			intro_flg = true;
 		}else if(clear_flg){
+			clear_flg = false;
 			StartCoroutine(St02StageClear());
 		}
 	}

@@ -116,6 +116,7 @@ public class Manager03 : GameManager {
 			StartCoroutine(ClearEvent03());
 		}
 		if(clear_flg){
+			clear_flg = false;
 			StartCoroutine(St03StageClear());
 		}
 	}

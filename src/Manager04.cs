@@ -132,6 +132,7 @@ public class Manager04 : GameManager
 		// shown after that event is closed.
 		if(clear_flg)
 		{
+			clear_flg = false;
 			StartCoroutine(St04StageClear());
 		}
 	}

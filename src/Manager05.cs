@@ -127,6 +127,7 @@ public class Manager05 : GameManager
 
 		if(clear_flg)
 		{
+			clear_flg = false;
 			StartCoroutine(St05StageClear());
 		}
 

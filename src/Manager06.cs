@@ -119,6 +119,7 @@ public class Manager06 : GameManager
 		// leaving the panel.
 		st06_input.TenkeyReset ();
 		if (clear_flg) {
+			clear_flg = false;
 			StartCoroutine (St06StageClear());
 		}
 	}

@@ -132,6 +132,7 @@ public class Manager07 : GameManager
 	public override void BackBtnAction(){
 		base.BackBtnAction ();
 		if (clear_flg) {
+			clear_flg = false;
 			StartCoroutine (ClearEvent07 ());
 		}
 	}

@@ -56,9 +56,8 @@ public class ShakeScreen : MonoBehaviour
         }
         //スタイルを還元に変更
         tween.style = UITweener.Style.Once;
-        // Waits while the tween is disabled; once Once finishes and disables it, this returns
-        // straight away.
-        while (tween.enabled == false)
+        // Waits while the tween plays; with Once it stops, and is disabled, at the end of this pass.
+        while (tween.enabled)
         {
             yield return null;
         }

@@ -72,7 +72,14 @@ public class FiveAdObject : MonoBehaviour { }
 
 public static class FiveAd
 {
-    public static void Initialize(FiveAdConfig config, GameObject receiver) { Player.Say("ad: five ready (" + string.Join(",", config.formats) + ")"); }
+    // The object that the SDK's callbacks come back through.
+    internal static FiveAdObject receiver;
+
+    public static void Initialize(FiveAdConfig config, GameObject receiver)
+    {
+        FiveAd.receiver = receiver.GetComponent<FiveAdObject>();
+        Player.Say("ad: five ready (" + string.Join(",", config.formats) + ")");
+    }
     public static void EnableLoading(bool enable) { }
 }
 
@@ -99,7 +106,19 @@ public class FiveAdInterstitial : FiveAdInterface
 
     public FiveAdInterstitial(string slotId) { slot = slotId; }
     public void SetListener(FiveAdListener l) { listener = l; }
-    public void LoadAd() { state = FiveAdState.LOADED; }
+    // The ad loads in the background: it is ready, and the listener is told, on the next frame.
+    public void LoadAd()
+    {
+        state = FiveAdState.LOADING;
+        FiveAd.receiver.StartCoroutine(Load());
+    }
+
+    System.Collections.IEnumerator Load()
+    {
+        yield return null;
+        state = FiveAdState.LOADED;
+        if (listener != null) listener.OnFiveAdLoad(this);
+    }
     public FiveAdState GetState() { return state; }
 
     public bool Show()
@@ -159,10 +178,7 @@ public static class Vungle
     public static void init(string androidId, string iosId, string windowsId) { if (adPlayableEvent != null) adPlayableEvent(true); }
     public static void onPause() { }
     public static void onResume() { }
-    public static void playAdWithOptions(Dictionary<string, object> options) { Play(); }
-    public static void playAd(bool incentivized, string user, int orientation) { Play(); }
-
-    static void Play()
+    public static void playAdWithOptions(Dictionary<string, object> options)
     {
         Player.Say("ad: vungle video shown");
         if (onAdStartedEvent != null) onAdStartedEvent();

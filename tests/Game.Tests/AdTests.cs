@@ -13,7 +13,7 @@ public class AdTests
         Application.systemLanguage = SystemLanguage.English;
         var output = Play.Run("Title", Show, Skip, Show, Show, "tap BtnOtherGames", Show, Show, "call AdInterstitial.MovieShow", Show, Show,
             "call AdInterstitial.InterstitialShow", "load Stage01", "load Title");
-        Assert.Equal(new[] { "InterstitialType->Nend", "InterstitialType->NendFull", "NendInter->apiKey->nend-key/spotID->101", "NendFull->apiKey->/spotID->102" },
+        Assert.Equal(new[] { "InterstitialType->NendFull", "InterstitialType->Imobile", "NendInter->apiKey->nend-key/spotID->101", "NendFull->apiKey->/spotID->102" },
             output.After("scene: Title").Skip(1).Take(4));
         Assert.Equal(4, output.Count(l => l == "ad: imobile Interstitial shown"));
         Assert.Equal(new[] { "ad: unity ads video shown", "movie event: unityads PLAY" }, output.After("AdInterstitial->MoreAppShow").Skip(1).Take(2));
@@ -32,7 +32,7 @@ public class AdTests
         Assert.Contains("MovieType->Vungle", output);
         Assert.Contains("ad: nend interstitial shown (spot 101)", output);
         Assert.DoesNotContain(output, l => l.StartsWith("ad: imobile") || l.StartsWith("NendFull"));
-        Assert.Equal(2, output.Count(l => l == "ad: vungle video shown"));
+        Assert.Single(output, "ad: vungle video shown");
     }
 
     [Fact]
@@ -46,6 +46,20 @@ public class AdTests
         Assert.Equal("ad: nend interstitial shown (spot 101)", Play.Run("Title", "call AdInterstitial.InterstitialShow").Last(l => l.StartsWith("ad:")));
         Play.Setting("world_interstitialmode", "Nend");
         Assert.Equal("ad: nend full board shown (spot 102)", Play.Run("Title", "call AdInterstitial.InterstitialShow").Last(l => l.StartsWith("ad:")));
+    }
+
+    [Fact]
+    public void FiveAdmobAndFluctShowWhenChosenFiveOnceItsAdHasLoaded()
+    {
+        Application.systemLanguage = SystemLanguage.English;
+        Play.Setting("init_inste", "five,admob,fluct");
+        Play.Setting("world_interstitialmode", "five");
+        Play.Setting("stageselectfullmode", "admob");
+        var output = Play.Run("Title", "call AdInterstitial.InterstitialShow", "wait 0.1", Show);
+        Assert.Equal(new[] { "ad: five interstitial shown (slot five-slot)", "ad: admob interstitial shown" }, output.TakeLast(2));
+        Play.Setting("init_inste", "fluct");
+        Play.Setting("stageselectfullmode", "fluct");
+        Assert.Equal("ad: fluct interstitial shown", Play.Run("Title", Show).Last());
     }
 
     [Fact]
