@@ -104,7 +104,7 @@ public class Ending : GameManager
         }
     }
 
-    private IEnumerator OpeningToolbar()
+    private IEnumerator EndingToolbar()
     {
         ImageFade bottom_fade = ui.tool.bottom.obj.GetComponent<ImageFade>();
         ui.tool.bottom.obj.SetActive(true);
@@ -136,7 +136,7 @@ public class Ending : GameManager
         yield return new WaitForSeconds(0.5f);
         ending_hero.SetActive(true);
         ending_girl.SetActive(true);
-        StartCoroutine(OpeningToolbar());
+        StartCoroutine(EndingToolbar());
         yield return new WaitForSeconds(2.0f);
 
         // Set before the ending text is shown, so the back press that closes that text calls

@@ -110,7 +110,7 @@ public class Manager06 : GameManager
 
 	#region BackBtnAction
 	/// <summary>
-	/// The clear sequence starts from the back button only after ClearEvent01 has set clear_flg, so
+	/// The clear sequence starts from the back button only after ClearEvent06 has set clear_flg, so
 	/// the player dismisses the clear text first.
 	/// </summary>
 	public override void BackBtnAction(){
@@ -361,7 +361,7 @@ public class Manager06 : GameManager
         if (item.item_state.Contains("item_umbrella_07"))
         {
             ItemUse("item_umbrella_07");
-            StartCoroutine(ClearEvent01());
+            StartCoroutine(ClearEvent06());
         }
         else
         {
@@ -374,7 +374,7 @@ public class Manager06 : GameManager
     /// Clear cutscene: banners are hidden and top_limiter set before the 1 s fade-out so no ad or
     /// toolbar shows during it; total length about 7 s (1 + 2 + 2 + 2).
     /// </summary>
-    IEnumerator ClearEvent01()
+    IEnumerator ClearEvent06()
     {
         ImageFade top_fade = ui.tool.top.obj.GetComponent<ImageFade>();
         ImageFade bottom_fade = ui.tool.bottom.obj.GetComponent<ImageFade>();
