@@ -71,7 +71,7 @@ public class AdInterstitial : Singleton<AdInterstitial>
     //Zucks
     private ZucksAdInterstitial zucks_inter;
     //GoodAds
-    private bool isgooad_init = false;
+    private bool isgoodad_init = false;
     /// <summary>
     /// 動画広告のコールバック
     /// </summary>
@@ -765,10 +765,10 @@ public class AdInterstitial : Singleton<AdInterstitial>
     /// </summary>
     void GoodAdInit()
     {
-        if (!isgooad_init)
+        if (!isgoodad_init)
         {
             // The flag is set before the plugin call, so a throwing init is not retried.
-            isgooad_init = true;
+            isgoodad_init = true;
             GoodAdPlugin.Init(this.gameObject);
             Log("GoodAd------>Init");
         }
@@ -780,7 +780,7 @@ public class AdInterstitial : Singleton<AdInterstitial>
     public void GoodAdShow()
     {
         Log("GoodAd------>Show");
-        if (!isgooad_init)
+        if (!isgoodad_init)
         {
             LogWarning("GoodAdShow------>Not Init Err");
             return;

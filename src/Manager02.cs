@@ -46,10 +46,10 @@ public class Manager02 : GameManager {
 			// silently disables its gimmick.
 			switch(tag_3d){
 			case "St02_Broom":
-				GetBloom();
+				GetBroom();
 				break;
 			case "St02_Trash":
-				UseBloom();
+				UseBroom();
 				break;
 			case "St02_Ball":
 				GetBall();
@@ -102,12 +102,12 @@ public class Manager02 : GameManager {
 		}
 	}
 	//ほうきを取る
-	private void GetBloom(){
+	private void GetBroom(){
 		ItemGet("item_broom_01","on");
 		st02_broom.SetActive(false);
 		UpscreenShow("item_broom_01","upscreen");
 	}
-	private void UseBloom() {
+	private void UseBroom() {
 		if(item.item_state.Contains("item_broom_01")){
 			ItemUse("item_broom_01");
 			StartCoroutine(CleanTile());

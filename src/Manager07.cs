@@ -79,10 +79,10 @@ public class Manager07 : GameManager
 			case "SubScreen_Door_Close": StartCoroutine(CatDoorOpen ()); break;
 
 			case "St07_Wallet": GetWallet (); break;
-			case "St07_Pin_01": PicUpPin (0); break;
-			case "St07_Pin_02": PicUpPin (1); break;
-			case "St07_Pin_03": PicUpPin (2); break;
-			case "St07_Pin_04": PicUpPin (3); break;
+			case "St07_Pin_01": PickUpPin (0); break;
+			case "St07_Pin_02": PickUpPin (1); break;
+			case "St07_Pin_03": PickUpPin (2); break;
+			case "St07_Pin_04": PickUpPin (3); break;
 			// The machine only reacts once the wallet is taken and before the student appears, so
 			// its event cannot repeat.
 			case "Sc03_Machine":
@@ -195,7 +195,7 @@ public class Manager07 : GameManager
 	/// Each pin object is hidden on pickup, so its collider cannot be tapped twice and over-count.
 	/// After four pins, pin_cnt is 5.
 	/// </summary>
-	void PicUpPin(int num)
+	void PickUpPin(int num)
 	{
 		st07_pin [num].SetActive (false);
 		pin_cnt++;
