@@ -4,20 +4,20 @@ public class SpriteDrug : MonoBehaviour
 {
     private Vector3 screenPoint;
     private Vector3 offset;
-    private Vector3 test;
-    private Vector2 test2;
+    private Vector3 pressPosition;
+    private Vector2 pressOffset;
 
     void OnMouseDown()
     {
         // Stores the press position and the texture offset at that moment, so the drag is measured
         // from where the press began.
-        test = new Vector3(
+        pressPosition = new Vector3(
         Input.mousePosition.x,
         Input.mousePosition.y,
         screenPoint.z
         );
-        test2 = GetComponent<Renderer>().sharedMaterial.GetTextureOffset("_MainTex");
-        Debug.Log(test2);
+        pressOffset = GetComponent<Renderer>().sharedMaterial.GetTextureOffset("_MainTex");
+        Debug.Log(pressOffset);
     }
 
     void OnMouseDrag()
@@ -29,7 +29,7 @@ public class SpriteDrug : MonoBehaviour
             );
         // Dragging 1000 pixels down adds 0.7 to the offset; Repeat wraps the result into 0 to 1 so
         // the texture scrolls without end.
-        float height = Mathf.Repeat((test2.y + ((test.y - current.y) * 0.0007f)), 1f);
+        float height = Mathf.Repeat((pressOffset.y + ((pressPosition.y - current.y) * 0.0007f)), 1f);
         Vector2 texOffset = new Vector2(
            0,
            height
