@@ -35,16 +35,16 @@ public class Manager02 : GameManager {
 	//タッチギミックイベント
 	protected override void Gimmic(Transform obj3d = null,Transform obj2d = null) {
 		base.Gimmic(obj3d, obj2d);
-		string tag_3d = string.Empty;
-		string tag_2d = string.Empty;
+		string name_3d = string.Empty;
+		string name_2d = string.Empty;
 		if(obj3d != null){
-			tag_3d = obj3d.name;
+			name_3d = obj3d.name;
 
-			Debug.Log(tag_3d);
+			Debug.Log(name_3d);
 
 			// Cases match GameObject names in the scene, so renaming an object in the scene
 			// silently disables its gimmick.
-			switch(tag_3d){
+			switch(name_3d){
 			case "St02_Broom":
 				GetBroom();
 				break;
@@ -74,7 +74,7 @@ public class Manager02 : GameManager {
 			}
 		}
 		if(obj2d != null){
-			tag_2d = obj2d.name;
+			name_2d = obj2d.name;
 		}
 	}
 	

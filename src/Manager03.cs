@@ -38,12 +38,12 @@ public class Manager03 : GameManager {
 	//タッチギミックイベント
 	protected override void Gimmic(Transform obj3d = null,Transform obj2d = null) {
 		base.Gimmic(obj3d, obj2d);
-		string tag_3d = string.Empty;
-		string tag_2d = string.Empty;
+		string name_3d = string.Empty;
+		string name_2d = string.Empty;
 		if(obj3d != null){
-			tag_3d = obj3d.name;
+			name_3d = obj3d.name;
 
-			switch(tag_3d){
+			switch(name_3d){
 			case "St03_Towel":
 				GetTowel();
 				break;
@@ -68,7 +68,7 @@ public class Manager03 : GameManager {
 			}
 		}
 		if(obj2d != null){
-			tag_2d = obj2d.name;
+			name_2d = obj2d.name;
 		}
 	}
 	

@@ -51,15 +51,15 @@ public class Manager04 : GameManager
 	{
 		base.Gimmic(obj3d, obj2d);
 
-		string _text_3d = string.Empty;
-		string _text_2d = string.Empty;
+		string name_3d = string.Empty;
+		string name_2d = string.Empty;
 
 		//3d takeout
 		if(obj3d != null)
 		{
-			_text_3d = obj3d.name;
+			name_3d = obj3d.name;
 
-			switch(_text_3d)
+			switch(name_3d)
 			{
 			case "St04_Umbrella_01":	GetUmbrella_01();		break;
 			case "St04_Umbrella_02":	GetUmbrella_02();		break;
@@ -80,7 +80,7 @@ public class Manager04 : GameManager
 
 		if(obj2d != null)
 		{
-			_text_2d = obj2d.name;
+			name_2d = obj2d.name;
 		}
 	}
 

@@ -48,15 +48,15 @@ public class Manager05 : GameManager
 	{
 		base.Gimmic(obj3d, obj2d);
 
-		string _text_3d = string.Empty;
-		string _text_2d = string.Empty;
+		string name_3d = string.Empty;
+		string name_2d = string.Empty;
 
 		//3d takeout
 		if(obj3d != null)
 		{
-			_text_3d = obj3d.name;
+			name_3d = obj3d.name;
 
-			switch(_text_3d)
+			switch(name_3d)
 			{
 			case "St05_Sewingset":		GetSewingset();			break;
 			case "St05_Grandma":		UseSewing();			break;
@@ -70,7 +70,7 @@ public class Manager05 : GameManager
 
 		if(obj2d != null)
 		{
-			_text_2d = obj2d.name;
+			name_2d = obj2d.name;
 		}
 	}
 
