@@ -188,7 +188,6 @@ public class AdInterstitial : Singleton<AdInterstitial>
         InterstitialType = AdTypeCheck(mode);
 
         //ステージセレクト画面フル広告
-        mode = string.Empty;
         mode = Act.ActData.GetString("stageselectfullmode");
         StageSelectFullType = AdTypeCheck(mode);
     }

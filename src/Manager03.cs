@@ -299,8 +299,6 @@ public class Manager03 : GameManager {
 	//クリアの演出
 	private IEnumerator ClearEvent() 
 	{
-		ImageFade top_fade = ui.tool.top.obj.GetComponent<ImageFade>();
-		ImageFade bottom_fade = ui.tool.bottom.obj.GetComponent<ImageFade>();
 		ScreenActive(false);
 
 		AdManager.Instance.BannerHide("上段バナー");
@@ -328,7 +326,6 @@ public class Manager03 : GameManager {
 	private IEnumerator ClearEvent02() 
 	{
 		
-		ImageFade top_fade = ui.tool.top.obj.GetComponent<ImageFade>();
 		ImageFade bottom_fade = ui.tool.bottom.obj.GetComponent<ImageFade>();
 		StartCoroutine(bottom_fade.FadeReverse (0.01f));
 
@@ -348,7 +345,6 @@ public class Manager03 : GameManager {
 	}
 	private IEnumerator ClearEvent03() 
 	{
-		ImageFade top_fade = ui.tool.top.obj.GetComponent<ImageFade>();
 		ImageFade bottom_fade = ui.tool.bottom.obj.GetComponent<ImageFade>();
 		ScreenActive(false);
 		AudioController.Play("comm_walk");
