@@ -35,7 +35,6 @@ public class TitleManager : MonoBehaviour
         AudioController.PlayMusic("game_start");
         adescapebanner.Init();
 
-        bool ispackage;
         // The "servercheck" flag defaults to "off" when never set, so the promotional panel is
         // hidden unless the flag has been set to "on".
         if (PlayerPrefs.GetString("servercheck", "off") == "on")
@@ -49,8 +48,7 @@ public class TitleManager : MonoBehaviour
 
             if(Act.ActData.GetString("adenable") == "adon")
             {
-                ispackage = actpackage.EnableDisplay();
-                if(ispackage)
+                if(actpackage.EnableDisplay())
                 {
                     actpackage.LoadUniWebView();
                     // Clearing the flag after loading means the panel appears at most once per
